@@ -1,4 +1,6 @@
+using System;
 using System.Configuration;
+using Expect.Core.CodeGen;
 
 namespace Expect.Core.Config
 {
@@ -24,6 +26,19 @@ namespace Expect.Core.Config
         {
             get { return (string)this["containerbaseclass"]; }
             set { this["containerbaseclass"] = value; }
+        }
+
+        /// <summary>
+        /// unitTestProvider as a UnitTestProviders value, in any case; MsTest when it is missing or
+        /// unknown.
+        /// </summary>
+        public UnitTestProviders Framework
+        {
+            get
+            {
+                UnitTestProviders framework;
+                return Enum.TryParse(UnitTestProvider, true, out framework) ? framework : UnitTestProviders.MsTest;
+            }
         }
 
     }

@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using Expect.Core.Fixtures;
 using Expect.Core.Interfaces;
 
 namespace Expect.Core.Helpers
@@ -32,6 +35,32 @@ namespace Expect.Core.Helpers
             if (fixture.ClassType != null && !fixture.HasImplementation && !context.ResolveOnly) fixture.InitializeImplementation(context);
 
             if (fixture.HasImplementation) fixture.Implementation.Resolve();
+        }
+    
+        /// <summary>
+        /// A fixture class named by the first row: that row becomes the fixture's definition, and
+        /// its arguments the constructor's.
+        /// </summary>
+        public static void AsFixtureClass(this IExecutionContext context, FixtureDefinition fixture)
+        {
+            var row = fixture.Rows[0];
+            var type = context.Catalog.GetFixture(context.NameProvider.ElementName(row.NamesForFluent().ToArray()));
+            if (type == null)
+                return;
+            fixture.ClassType = type;
+            fixture.Definition = row;
+            fixture.Rows.Remove(row);
+        }
+
+        /// <summary>
+        /// A method of type taking the first row's arguments and a trailing FixtureData.
+        /// </summary>
+        public static void AsMethodWithFixtureData(this IExecutionContext context, Type type, FixtureDefinition fixture)
+        {
+            if (fixture.ClassType == null && ReflectionHelper.FindMethodWithFixtureData(context, type, fixture.Rows[0]) != null)
+            {
+                fixture.ClassType = typeof(MethodWithFixtureDataFixture);
+            }
         }
     }
 }
