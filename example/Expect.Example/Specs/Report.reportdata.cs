@@ -1,0 +1,20 @@
+namespace Expect.Example.Specs
+{
+    using Expect.Core;
+    using Expect.Core.Reports;
+    
+    
+    // This class is generated, any modification will be lost when the source file is altered
+    [ReportMetadataAttribute(Name="Report", Path="Specs/Report.reportdata")]
+    public class ReportMetadata : ReportMetadataBase
+    {
+        
+        public override void Initialize()
+        {
+            AddFolder("Calculator");
+            AddFile("Calculator");
+            AddFolder("Memory");
+            AddFile("Memory");
+        }
+    }
+}
