@@ -20,5 +20,10 @@ namespace Expect.Core
             get { return _displayText ?? Text; }
             set { _displayText = value; }
         }
+
+        protected override string ElementErrorHeader()
+        {
+            return Status.Success == false ? string.Format("Cell failed : {0}", DisplayText) : string.Empty;
+        }
     }
 }

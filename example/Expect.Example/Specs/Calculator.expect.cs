@@ -131,6 +131,18 @@ namespace Expect.Example.Specs
 #line default
             fixture.EndRun();
 
+            fixture = spec.AddFixture();
+#line 12 "Calculator.expect"
+            fixture.WithRow("Additions");
+#line 13 "Calculator.expect"
+            fixture.WithRow("First", "Second", "Sum?");
+#line 14 "Calculator.expect"
+            fixture.WithRow("1", "2", "3");
+#line 15 "Calculator.expect"
+            fixture.WithRow("20", "22", "42");
+#line default
+            fixture.EndRun();
+
         }
         
         // TestComment
@@ -159,19 +171,19 @@ namespace Expect.Example.Specs
             FixtureDefinition fixture = null;
 
             fixture = spec.AddFixture();
-#line 13 "Calculator.expect"
+#line 18 "Calculator.expect"
             fixture.WithRow("Price list", "10");
-#line 14 "Calculator.expect"
+#line 19 "Calculator.expect"
             fixture.WithRow("Item", "Price");
-#line 15 "Calculator.expect"
+#line 20 "Calculator.expect"
             fixture.WithRow("pen", "2");
-#line 16 "Calculator.expect"
+#line 21 "Calculator.expect"
             fixture.WithRow("book", "8");
 #line default
             fixture.EndRun();
 
             fixture = spec.AddFixture<ImageDescriptionFixture>();
-#line 18 "Calculator.expect"
+#line 23 "Calculator.expect"
             fixture.WithRow("images/calculator.png");
 #line default
             fixture.EndRun();

@@ -110,6 +110,24 @@ namespace Expect.Example.Specs
 #line default
             fixture.EndRun();
 
+            fixture = spec.AddFixture();
+#line 9 "Memory.expect"
+            fixture.WithRow("Stored numbers");
+#line 10 "Memory.expect"
+            fixture.WithRow("Number");
+#line 11 "Memory.expect"
+            fixture.WithRow("7");
+#line 12 "Memory.expect"
+            fixture.WithRow("9");
+#line default
+            fixture.EndRun();
+
+            fixture = spec.AddFixture();
+#line 14 "Memory.expect"
+            fixture.WithRow("The memory holds", "9");
+#line default
+            fixture.EndRun();
+
         }
     }
 }
