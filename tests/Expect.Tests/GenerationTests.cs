@@ -43,7 +43,7 @@ namespace Expect.Tests
         public void Generating_the_example_files_reproduces_the_checked_in_classes()
         {
             var config = ExpectConfigurationSection.ReadFromContent(File.ReadAllText(Example.File("App.config"))).CodeGen;
-            foreach (var name in new[] { "Calculator", "Memory" })
+            foreach (var name in new[] { "Calculator", "Memory", "Shop" })
             {
                 var generator = Generator(name, config);
                 Assert.Equal(File.ReadAllText(Example.File("Specs/" + name + ".expect.cs")), generator.Execute());
