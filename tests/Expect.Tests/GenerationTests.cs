@@ -69,7 +69,7 @@ namespace Expect.Tests
         {
             var metadata = new Expect.Example.Specs.ReportMetadata();
             metadata.Initialize();
-            Assert.Equal(new[] { "Folder:Calculator", "File:Calculator", "Folder:Memory", "File:Memory" },
+            Assert.Equal(new[] { "Folder:Calculations", "File:Calculator", "File:Memory", "Folder:Web shop", "File:Shop" },
                          metadata.Select(i => i.Kind + ":" + i.Name));
 
             var listing = Example.File("Specs/Report.reportdata");

@@ -15,6 +15,12 @@ namespace Expect.Core.Config
             get { return (CodeGenElement)this["codegen"]; }
         }
 
+        [ConfigurationProperty("report", IsRequired = false)]
+        public ReportElement Report
+        {
+            get { return (ReportElement)this["report"]; }
+        }
+
         /// <summary>
         /// The expect section of the configuration file's text, or null when it has none.
         /// </summary>

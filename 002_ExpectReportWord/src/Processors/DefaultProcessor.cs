@@ -3,9 +3,7 @@ using System.Linq;
 using System.Reflection;
 
 using Expect.Core;
-using Expect.Core.Attributes;
-using Expect.Core.Entities.Reporting;
-using Expect.Helpers;
+using Expect.Core.Fixtures;
 using Expect.Core.Interfaces;
 
 using DocumentFormat.OpenXml.Packaging;
@@ -23,6 +21,10 @@ namespace Expect.Report.Word.Processors
                  && Fixture.ClassType.GetInterfaces().Any(t => t == typeof(ITableFixtureFormat)))
             {
                 GenerateTableFixture();
+            }
+            else if (Fixture.HasClass && typeof(DescriptionFixture).IsAssignableFrom(Fixture.ClassType))
+            {
+                GenerateTextFixture(Configuration.DescriptionsStyle);
             }
             else
             {

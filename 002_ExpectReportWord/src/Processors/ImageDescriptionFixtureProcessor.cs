@@ -2,10 +2,7 @@ using System;
 using System.Linq;
 
 using Expect.Core;
-using Expect.Core.Attributes;
 using Expect.Core.Fixtures;
-using Expect.Helpers;
-using Expect.Core.Entities.Reporting;
 using System.Drawing;
 
 using DocumentFormat.OpenXml.Packaging;

@@ -11,10 +11,11 @@ namespace Expect.Example.Specs
         
         public override void Initialize()
         {
-            AddFolder("Calculator");
+            AddFolder("Calculations");
             AddFile("Calculator");
-            AddFolder("Memory");
             AddFile("Memory");
+            AddFolder("Web shop");
+            AddFile("Shop");
         }
     }
 }
