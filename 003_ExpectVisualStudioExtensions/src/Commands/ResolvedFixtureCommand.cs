@@ -1,13 +1,10 @@
 using Microsoft.VisualStudio.Shell;
-using Expect.Core.Reflection;
 using Microsoft.VisualStudio;
 using EnvDTE80;
 using Microsoft.VisualStudio.TextManager.Interop;
 using Microsoft.VisualStudio.OLE.Interop;
-using Expect.Core.Cache;
 using Expect.Core;
 using EnvDTE;
-using Expect.VisualStudio.Extensions.Reflection;
 
 namespace Expect.VisualStudio.Extensions.Commands
 {

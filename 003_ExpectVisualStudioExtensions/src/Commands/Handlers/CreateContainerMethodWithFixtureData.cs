@@ -4,7 +4,6 @@ using EnvDTE80;
 using EnvDTE;
 using Microsoft.VisualStudio.Shell.Interop;
 using EnvDTE90;
-using Expect.Core.EnvDTE;
 using System.ComponentModel.Design;
 using Expect.VisualStudio.Extensions.Commands.Handlers;
 using Expect.VisualStudio.Extensions.Commands;

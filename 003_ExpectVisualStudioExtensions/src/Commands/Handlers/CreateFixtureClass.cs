@@ -3,14 +3,12 @@ using System.Linq;
 using Expect.Core;
 using Expect.Core.BaseClasses;
 using Expect.Core.Config;
-using Expect.Core.StringFormatting;
 using Expect.VisualStudio.Extensions.Services;
 using EnvDTE;
 using EnvDTE80;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Reflection;
 using System.IO;
-using Expect.Core.Exceptions;
 
 
 namespace Expect.VisualStudio.Extensions.Commands.Handlers

@@ -6,14 +6,11 @@ using EnvDTE;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.IO;
 using EnvDTE90;
-using Expect.Core.EnvDTE;
 using System.ComponentModel.Design;
 using Expect.VisualStudio.Extensions.Commands.Handlers;
-using Expect.Core.Contexts;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio;
 using Expect.Core.BaseClasses;
-using Expect.Core.Extensions;
 using Expect.VisualStudio.Extensions.Services;
 using System.Linq;
 

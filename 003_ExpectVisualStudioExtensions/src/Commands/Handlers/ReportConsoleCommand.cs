@@ -13,6 +13,7 @@ using Expect.Core.Config;
 using Expect.VisualStudio.Extensions.Services;
 using System.Windows.Forms;
 using EnvDTE;
+using Process = System.Diagnostics.Process;
 
 namespace Expect.VisualStudio.Extensions.Commands.Handlers
 {
