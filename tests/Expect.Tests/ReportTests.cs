@@ -63,8 +63,9 @@ namespace Expect.Tests
             var output = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".docx");
             try
             {
-                Run(null, "-source=" + Source, "-output=" + output, "-template=" + Template, "-headings=Heading1;heading 2;Heading3",
-                    "-specifications=Specification", "-tables=TableGrid", "-customproperties=Team:Blue,Stage:2");
+                var console = Run(null, "-source=" + Source, "-output=" + output, "-template=" + Template, "-headings=Heading1;heading 2;Heading3",
+                    "-specifications=Specification", "-descriptions=Nowhere", "-tables=TableGrid", "-customproperties=Team:Blue,Stage:2");
+                Assert.Contains("Unknown style : Nowhere", console);
                 using (var document = WordprocessingDocument.Open(output, false))
                 {
                     var body = document.MainDocumentPart.Document.Body;

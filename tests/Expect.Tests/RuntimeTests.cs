@@ -159,6 +159,18 @@ namespace Expect.Tests
         }
 
         [Fact]
+        public void Cell_texts_become_the_parameters_types()
+        {
+            var catalog = new DefaultExpectCatalog(new DefaultNameProvider());
+            Assert.Equal(DayOfWeek.Friday, catalog.GetValue(typeof(DayOfWeek), "friday"));
+            Assert.Equal(new DateTime(2024, 2, 29), catalog.GetValue(typeof(DateTime), "2024-02-29"));
+            Assert.Equal(1.5m, catalog.GetValue(typeof(decimal), " 1.5 "));
+            Assert.Equal(true, catalog.GetValue(typeof(bool), "True"));
+            Assert.Null(catalog.GetValue(typeof(int?), ""));
+            Assert.Equal(7, catalog.GetValue(typeof(int?), "7"));
+        }
+
+        [Fact]
         public void A_missing_constructor_is_reported()
         {
             var spec = new RuntimeContainer().Run("Bank", Fixture(Row("Open account"), Row("x")));

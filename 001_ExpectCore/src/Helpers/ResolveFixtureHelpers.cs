@@ -36,7 +36,7 @@ namespace Expect.Core.Helpers
 
             if (fixture.HasImplementation) fixture.Implementation.Resolve();
         }
-    
+
         /// <summary>
         /// A fixture class named by the first row: that row becomes the fixture's definition, and
         /// its arguments the constructor's.
