@@ -95,8 +95,8 @@ namespace Expect.Report.Word
                         if (cfg.Verbose)
                             Console.WriteLine("Readconfig from config file");
                     }
-                    // These fallbacks dereference expectConfig without the null check used above,
-                    // so a config file that ReadFromContent cannot parse fails here.
+                    if (expectConfig == null)
+                        return cfg;
                     if (string.IsNullOrEmpty(cfg.Output))
                         cfg.Output = expectConfig.Report.OutputFile;
                     if (string.IsNullOrEmpty(cfg.TemplateFile))

@@ -117,6 +117,30 @@ namespace Expect.Tests
         }
 
         [Fact]
+        public void A_source_config_without_an_expect_section_leaves_the_arguments_as_given()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var source = Path.Combine(folder, "Expect.Example.dll");
+                File.Copy(Source, source);
+                File.WriteAllText(source + ".config", "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"Shop\" value=\"local\"/></appSettings></configuration>");
+                var output = Path.Combine(folder, "Report.docx");
+                Run(folder, "-source=" + source, "-output=" + output, "-template=" + Template, "-headings=Heading1;Heading2;Heading3",
+                    "-specifications=Specification", "-descriptions=Description", "-tables=TableGrid");
+                using (var document = WordprocessingDocument.Open(output, false))
+                {
+                    Assert.Contains(document.MainDocumentPart.Document.Body.Elements<Paragraph>(), p => Style(p) == "Heading3" && p.InnerText == "Addition");
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void A_missing_argument_or_source_file_writes_nothing()
         {
             var output = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".docx");

@@ -22,9 +22,26 @@ namespace Expect.Tests
             return Balance == expected;
         }
 
+        public Receipt ReceiptFor(string customer)
+        {
+            return new Receipt { Customer = customer };
+        }
+
         public void Crash(string why)
         {
             throw new InvalidOperationException("crashed because " + why);
+        }
+    }
+
+    public class Receipt
+    {
+        public static string Signed;
+
+        public string Customer;
+
+        public void Sign()
+        {
+            Signed = Customer;
         }
     }
 
@@ -75,10 +92,11 @@ namespace Expect.Tests
         public void Rows_run_as_fluent_calls_on_the_specification_then_the_container()
         {
             var passing = new RuntimeContainer().Run("Account specification",
-                Fixture(Row("Deposit", "10", "Deposit", "5"), Row("Greet", "ann")));
+                Fixture(Row("Deposit", "10", "Deposit", "5"), Row("Greet", "ann"), Row("Receipt for", "ann", "Sign")));
             Assert.True(passing.Status.Success);
             Assert.Equal("hello ann", ((RuntimeContainer)passing.Context.Container).Greeting);
             Assert.Equal(15, ((AccountSpecification)passing.Implementation).Balance);
+            Assert.Equal("ann", Receipt.Signed);
 
             var failing = new RuntimeContainer().Run("Account specification",
                 Fixture(Row("Deposit", "10"), Row("The", "", "balance is", "11")));

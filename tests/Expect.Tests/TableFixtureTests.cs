@@ -75,6 +75,9 @@ namespace Expect.Tests
             var errors = missing.Fixtures[0].Rows[1].Status.Errors;
             Assert.Equal(new NFitError[] { ElementNotFoundError.PropertyOrField("Middle", typeof(Multiplication).FullName),
                                            ElementNotFoundError.PropertyOrField("Sum", typeof(Multiplication).FullName) }, errors);
+            var message = missing.GetMessageForInconclusiveResult();
+            Assert.Contains("2 | 3 | 5", message);
+            Assert.DoesNotContain("Left | Middle | Sum?", message);
 
             var shortRow = new RuntimeContainer().Run("Tables", Fixture(Row("Orders"), Row("Item", "Price"), Row("pen")));
             Assert.False(shortRow.Status.Success);

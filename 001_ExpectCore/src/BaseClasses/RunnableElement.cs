@@ -65,12 +65,12 @@ namespace Expect.Core.BaseClasses
         }
 
         /// <summary>
-        /// Writes the header and the error records of every element whose result is success,
-        /// children indented under their parent.
+        /// Writes the header and the error records of every element whose result is success
+        /// (for an empty result, only the unresolved ones), children indented under their parent.
         /// </summary>
         internal void WriteErrors(StringBuilder sb, string prefix, bool? success)
         {
-            if (Status.Success != success)
+            if (Status.Success != success || (success == null && !IsUnresolved))
                 return;
 
             var header = ElementErrorHeader();

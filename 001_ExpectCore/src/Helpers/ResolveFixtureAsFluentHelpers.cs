@@ -106,8 +106,6 @@ namespace Expect.Core.Helpers
         /// </summary>
         static bool? RunFluentTestFixtureRow(IExecutionContext Context, object owner, FixtureRow rw)
         {
-            Type t = owner.GetType();
-
             for (int idx = 0; idx < rw.Count; idx++)
             {
                 var methodName = Context.NameProvider.ElementName(rw[idx].Text);
@@ -119,7 +117,7 @@ namespace Expect.Core.Helpers
                         target = rw[idx + 1].Text;
                         if (!ReflectionHelper.HasMethod(Context, owner.GetType(), methodName, 1))
                         {
-                            rw.Status.AddError(ElementNotFoundError.Method(methodName, t.FullName, 1));
+                            rw.Status.AddError(ElementNotFoundError.Method(methodName, owner.GetType().FullName, 1));
                             return null;
                         }
                         owner = ReflectionHelper.RunMethod(Context, owner, methodName, target);
@@ -129,7 +127,7 @@ namespace Expect.Core.Helpers
                     }
                     else
                     {
-                        if (owner != null && ReflectionHelper.HasMethod(Context, t, methodName, 0))
+                        if (owner != null && ReflectionHelper.HasMethod(Context, owner.GetType(), methodName, 0))
                         {
                             owner = ReflectionHelper.RunMethod(Context, owner, methodName, (string[])null);
                         }
