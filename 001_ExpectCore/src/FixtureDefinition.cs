@@ -213,7 +213,7 @@ namespace Expect.Core
         private void RunRow(FixtureRow row)
         {
             // r stays null in resolve-only mode or when the class has no instance, and then no
-            // status changes.
+            // success changes; a class without an instance is recorded as an error.
             bool? r = null;
             if (!Parent.Context.ResolveOnly)
             {
@@ -230,7 +230,7 @@ namespace Expect.Core
                     }
                     else
                     {
-                        ElementNotFoundError.Class(ClassName, ElementKind.Class);
+                        Status.AddError(ElementNotFoundError.Class(ClassName ?? ClassType.FullName, ElementKind.Class));
                     }
                 }
             }

@@ -43,15 +43,16 @@ namespace Expect.Report.Word
                 // The bytes are read first, so the stream is rewound before each further read.
                 bytes = new byte[strm.Length];
                 strm.Read(bytes, 0, bytes.Length);
-                // The part is always declared as JPEG here, whatever the file holds.
-                ImagePart imagePart = mainpart.AddImagePart(ImagePartType.Jpeg);
-                strm.Position = 0;
-                imagePart.FeedData(strm);
-
                 strm.Position = 0;
                 image = new Bitmap(strm);
 
+                // The part is declared in the format that the file holds.
+                ImagePart imagePart = mainpart.AddImagePart(image.GetImageType());
+                strm.Position = 0;
+                imagePart.FeedData(strm);
+
                 AddImage(mainpart, filename, image, imagePart);
+                image.Dispose();
             }
         }
 
@@ -80,6 +81,7 @@ namespace Expect.Report.Word
             imagePart.FeedData(strm);
 
             AddImage(mainpart, name, image, imagePart);
+            image.Dispose();
         }
 
         public static string GraphicDataUri = "http://schemas.openxmlformats.org/drawingml/2006/picture";
@@ -109,7 +111,8 @@ namespace Expect.Report.Word
                   },
                   new DW.DocProperties()
                   {
-                      Id = (UInt32Value)1U,
+                      // Each image has its own part, so the count of parts gives each drawing its own id.
+                      Id = (UInt32Value)(uint)mainpart.ImageParts.Count(),
                       Name = "Inline Text Wrapping Picture",
                       Description = GraphicDataUri
                   },

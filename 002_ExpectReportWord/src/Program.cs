@@ -88,9 +88,9 @@ namespace Expect.Report.Word
             if (cfg.Validate())
             {
                 new ReportGenerator(cfg).Execute();
-                // Printed whenever validation passes, even if Execute printed an error it
-                // swallowed.
-                Console.WriteLine("Generation succesfull");
+                // Not printed when Execute printed an error and set the exit code.
+                if (Environment.ExitCode == 0)
+                    Console.WriteLine("Generation succesfull");
             }
         }
     }

@@ -150,9 +150,8 @@ namespace Expect.Report.Word
                     string[] pair = propertyPair.Split(':');
                     if (pair.Length == 2)
                     {
-                        // Dictionary.Add throws on a repeated name, so "-customproperties=A:1,A:2"
-                        // aborts configuration reading.
-                        result.Add(pair[0].Trim(), pair[1].Trim());
+                        // A repeated name keeps its last value, so "-customproperties=A:1,A:2" gives A=2.
+                        result[pair[0].Trim()] = pair[1].Trim();
                     }
                 }
             }

@@ -69,9 +69,10 @@ namespace Expect.Report.Word
 			}
 			catch (Exception ex)
 			{
-				// Generation errors are printed rather than rethrown, so Main still reports
-				// success and the exit code stays 0.
+				// Generation errors are printed and set exit code 1, so Main does not report
+				// success.
 				Console.WriteLine(ex.ToString());
+				Environment.ExitCode = 1;
 			}
 			finally
 			{
@@ -102,9 +103,9 @@ namespace Expect.Report.Word
 			{
 				foreach (var keyValue in _cfg.CustomProperties)
 				{
-					// Add throws if a command-line property reuses a default name such as
-					// "AssemblyName"; defaults cannot be overridden this way.
-					properties.Add(keyValue.Key, keyValue.Value);
+					// A command-line property that reuses a default name such as "AssemblyName"
+					// overrides the default.
+					properties[keyValue.Key] = keyValue.Value;
 				}
 			}
 

@@ -138,6 +138,7 @@ namespace Expect.VisualStudio.Extensions
                     foreach (CodeClass cls in lstClass)
                     {
                         ClassMap map = CodeModelHelpers.ToClassMap(cls);
+                        map.Reduce(NameProvider);
                         ClassMap found = lstMap.Find(m => m.FullName == map.FullName);
                         if (found != null)
                         {
@@ -298,7 +299,7 @@ namespace Expect.VisualStudio.Extensions
 
             string curline = null;
             int length = start_col;
-            lines.GetLengthOfLine(end_line, out length);
+            lines.GetLengthOfLine(start_line, out length);
             lines.GetLineText(start_line, 0, start_line, length, out curline);
             selection.Text = curline;
             int lastIndex = 0;
@@ -403,6 +404,8 @@ namespace Expect.VisualStudio.Extensions
         public List<Declaration> GetIntellisenseDeclarations()
         {
             SelectionResolution sr = GetCurrentSelectionResolution();
+            if (sr == null)
+                return new List<Declaration>();
             string cursel = sr.Selection.Text;
             string cs = cursel.TrimStart();
             List<Declaration> ret = new List<Declaration>();

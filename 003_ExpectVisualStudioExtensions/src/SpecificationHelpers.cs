@@ -34,7 +34,7 @@ namespace Expect.VisualStudio.Extensions
 
                 // A blank line just after a fixture's last row still counts as that fixture, e.g.
                 // last row on 10 and empty text on 11.
-                if (tr != null && tr.MetaData.LineNumber + 1 == linenumber && string.IsNullOrEmpty(linetext))
+                if (tr != null && tr.MetaData != null && tr.MetaData.LineNumber + 1 == linenumber && string.IsNullOrEmpty(linetext))
                 {
                     return child;
                 }

@@ -193,7 +193,9 @@ namespace Expect.Tests
         {
             var spec = new RuntimeContainer().Run("Bank", Fixture(Row("Open account"), Row("x")));
             Assert.Null(spec.Status.Success);
-            Assert.Contains("No constructor with 0 arguments found on class \"Expect.Tests.OpenAccount\"", spec.GetMessageForInconclusiveResult());
+            var message = spec.GetMessageForInconclusiveResult();
+            Assert.Contains("No constructor with 0 arguments found on class \"Expect.Tests.OpenAccount\"", message);
+            Assert.Contains("No Class class found for \"Expect.Tests.OpenAccount\"", message);
         }
     }
 

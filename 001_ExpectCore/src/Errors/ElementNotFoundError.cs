@@ -117,7 +117,8 @@ namespace Expect.Core.Errors
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (ElementName ?? string.Empty).GetHashCode() ^ (ElementTarget ?? string.Empty).GetHashCode()
+                        ^ Kind.GetHashCode() ^ TargetKind.GetHashCode();
         }
     }
 }

@@ -71,5 +71,21 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
             method.AddAttribute(typeof(FixtureHintAttribute).Name.Replace("Attribute", ""), "\"" + FixturesHelpers.ToHint(row) + "\"", -1);
             return method;
         }
+
+        /// <summary>
+        /// The method of the class taking the row's arguments and a trailing FixtureData; when it is
+        /// missing, the row's method is found or added and the FixtureData parameter appended last.
+        /// </summary>
+        public static CodeFunction2 GetFixtureMethodWithFixtureData(SelectionResolution resolution, FixtureRow row, CodeClass codeClass)
+        {
+            string methodName = resolution.NameProvider.ElementName(row.NamesForFluent().ToArray());
+            CodeFunction2 method = codeClass.HasFixtureMethodWithFixtureData(resolution.NameProvider, methodName, row.ArgsForFluent().ToArray());
+            if (method != null)
+                return method;
+
+            method = GetFixtureMethod(resolution, row, codeClass);
+            method.AddParameter("data", typeof(FixtureData).FullName, method.Parameters.Count);
+            return method;
+        }
     }
 }

@@ -45,9 +45,7 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
                 DTE2 vsSvce = (DTE2)(GetVSService(typeof(SDTE)));
                 CodeClass containerClass = CreateContainerMethod.GetContainerCodeClass(resolution,vsSvce);
                 // Row 0 supplies the method name and arguments.
-                CodeFunction2 fxtMethod = CreateContainerMethod.GetFixtureMethod(resolution, resolution.Fixture.Rows[0], containerClass);
-                // Appended after the existing parameters, so it is always last.
-                fxtMethod.AddParameter("data", typeof(FixtureData).FullName, fxtMethod.Parameters.Count);
+                CodeFunction2 fxtMethod = CreateContainerMethod.GetFixtureMethodWithFixtureData(resolution, resolution.Fixture.Rows[0], containerClass);
                 TextPoint pt = fxtMethod.GetStartPoint(vsCMPart.vsCMPartBody);
 
                 Window fxtWnd = containerClass.ProjectItem.Open("{00000000-0000-0000-0000-000000000000}");

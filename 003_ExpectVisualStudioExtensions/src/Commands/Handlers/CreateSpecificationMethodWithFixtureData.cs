@@ -61,11 +61,10 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
             var dte = (DTE2)base.GetVSService(typeof(SDTE));
 
             var specClass = CreateSpecificationMethod.GetSpecificationCodeClass(_pkg, resolution, dte);
+            // Null when a new specification class cannot be created; a message has already been shown.
+            if (specClass == null) return;
 
-            CodeFunction2 classCodeFunction = CreateSpecificationMethod.GetFixtureMethod(resolution, resolution.Fixture.Rows[0], specClass);
-
-            // Appended after any existing parameters, so it is always the last argument.
-            classCodeFunction.AddParameter("data", typeof(FixtureData).FullName, classCodeFunction.Parameters.Count);
+            CodeFunction2 classCodeFunction = CreateContainerMethod.GetFixtureMethodWithFixtureData(resolution, resolution.Fixture.Rows[0], specClass);
 
             // open file and goto method
             var point = classCodeFunction.GetStartPoint(vsCMPart.vsCMPartBody);

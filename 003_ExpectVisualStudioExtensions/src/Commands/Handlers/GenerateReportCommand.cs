@@ -55,6 +55,7 @@ Check the output tab to get detailed error.";
             process.StartInfo = new ProcessStartInfo(_reportCfg.OutputFile);
             process.StartInfo.WorkingDirectory = _sourcedir;
             process.Start();
+            process.Dispose();
 
         }
 

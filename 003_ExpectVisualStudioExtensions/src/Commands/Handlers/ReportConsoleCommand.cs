@@ -74,6 +74,7 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
             // fails.
             _project = null;
             _reportCfg = null;
+            _reportAppPath = null;
             this.Visible = false;
             // handle solution item
             Project projact = vsSvce.SelectedItems.Item(1).Project;
@@ -184,10 +185,6 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
         private void Execute()
         {
             PrepareReport();
-            // Validation runs before the build, so it checks the assembly left by the previous
-            // build.
-            if (!Validate())
-                return;
             DTE2 vsSvce = (DTE2)(GetVSService(typeof(SDTE)));
 
             // Waits for the build; a nonzero LastBuildInfo counts failed projects and stops the
@@ -199,6 +196,9 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
             {
                 return;
             }
+            // Validation runs after the build, so it checks the assembly that this build wrote.
+            if (!Validate())
+                return;
 
 
             Process process = new Process();
@@ -231,6 +231,7 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
             }
             else
                 AfterExecute();
+            process.Dispose();
         }
 
         protected virtual void AfterExecute()
@@ -291,12 +292,13 @@ namespace Expect.VisualStudio.Extensions.Commands.Handlers
                     // Editor version 9.0 uses the Report35 value, every other version Report40.
                     if (vsSvce.Version == "9.0")
                     {
-                        _reportAppPath = rk.GetValue("Report35").ToString();
+                        _reportAppPath = rk.GetValue("Report35")?.ToString();
                     }
                     else
                     {
-                        _reportAppPath = rk.GetValue("Report40").ToString();
+                        _reportAppPath = rk.GetValue("Report40")?.ToString();
                     }
+                    rk.Close();
                 }
             }
         }
